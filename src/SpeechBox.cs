@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace AbstractSpeechBox
+{
+    public class SpeechBox : MonoBehaviour
+    {
+    }
+}
