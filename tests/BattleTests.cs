@@ -34,7 +34,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void B1_ClicksChargeTheMeterToItsMaximumAndBringTheButtonsBack()
+    public void ClicksChargeTheMeterToItsMaximumAndBringTheButtonsBack()
     {
         Assert.Equal(0, battle.barGrowth.slider.value);
         battle.gameManager.battleBox.SetActive(false);
@@ -45,7 +45,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void B2_ButtonsUnlockAtTheirThresholdsAndLockAgainWhenSpent()
+    public void ButtonsUnlockAtTheirThresholdsAndLockAgainWhenSpent()
     {
         (float meter, string usable)[] cases = { (1, ""), (2, "0"), (4, "0"), (5, "01"), (7, "01"), (8, "012"), (9, "012"), (10, "0123") };
         foreach ((float meter, string usable) in cases)
@@ -60,7 +60,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void B3_AnAttackSpendsItsCostHurtsTheEnemyAndEndsTheTurn()
+    public void AnAttackSpendsItsCostHurtsTheEnemyAndEndsTheTurn()
     {
         Click(2);
         battle.Say("attack", "0");
@@ -76,7 +76,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void B4_TheEnemysTurnHurtsThePlayerAndHandsTheTurnBack()
+    public void TheEnemysTurnHurtsThePlayerAndHandsTheTurnBack()
     {
         battle.gameManager.phase = GameManager.Phase.Enemy;
         battle.gameManager.PhaseCheck();
@@ -87,7 +87,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void B5_AFactBringsTheButtonsBackUnderACounterOf20AndCostsFactsFrom20On()
+    public void AFactBringsTheButtonsBackUnderACounterOf20AndCostsFactsFrom20On()
     {
         battle.gameManager.battleBox.SetActive(false);
         battle.Say("fact");
@@ -107,7 +107,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void B6_TheFactsMenuGivesWayToTheBattleBox()
+    public void TheFactsMenuGivesWayToTheBattleBox()
     {
         battle.gameManager.battleBox.SetActive(false);
         battle.Say("menu");
@@ -115,7 +115,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void B7_TheEnemyDiesOnceAndTheWinSceneLoadsThreeSecondsLater()
+    public void TheEnemyDiesOnceAndTheWinSceneLoadsThreeSecondsLater()
     {
         Assert.Equal(10, battle.enemyHealth.enemyHealth.value);
         battle.enemyHealth.TakeDamage(10);
@@ -133,7 +133,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void B8_ThePlayerDiesAndTheLoseSceneLoadsThreeSecondsLater()
+    public void ThePlayerDiesAndTheLoseSceneLoadsThreeSecondsLater()
     {
         for (int i = 0; i < 10; i++)
             battle.clickToGrow.BoxSpawn();
@@ -145,7 +145,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void B9_TheWallRemovesSpeechBoxesAndNothingElse()
+    public void TheWallRemovesSpeechBoxesAndNothingElse()
     {
         Click(1);
         battle.Say("attack", "0");

@@ -18,7 +18,7 @@ public class DebateTests
     }
 
     [Fact]
-    public void D1_TheGraphStartsWithTheFlowchartAndJumpsByTheScoresChange()
+    public void TheGraphStartsWithTheFlowchartAndJumpsByTheScoresChange()
     {
         Host.Play(3);
         Assert.Equal(0, Line().positionCount);
@@ -34,7 +34,7 @@ public class DebateTests
     }
 
     [Fact]
-    public void D1_NoiseAlternatesLinesScrollPastTheirLengthAndStopAfterGameOver()
+    public void NoiseAlternatesLinesScrollPastTheirLengthAndStopAfterGameOver()
     {
         debate.Say("start");
         float height = 0;
@@ -58,7 +58,7 @@ public class DebateTests
     }
 
     [Fact]
-    public void D2_TheMoodIconFollowsThePlayersScoreBands()
+    public void TheMoodIconFollowsThePlayersScoreBands()
     {
         debate.Say("start");
         string[] bands = { "50 smiley", "49 medSmile", "30 medSmile", "29 neutral", "-14 neutral", "-15 medFrown", "-44 medFrown", "-45 frowny" };
@@ -71,7 +71,7 @@ public class DebateTests
     }
 
     [Fact]
-    public void D3_TheInterruptionPlaysOnce()
+    public void TheInterruptionPlaysOnce()
     {
         Host.Play(1);
         Assert.Empty(debate.playAnim.anim.played);
@@ -81,7 +81,7 @@ public class DebateTests
     }
 
     [Fact]
-    public void D4_SpeechBoxesArePlacedAtTheMouths()
+    public void SpeechBoxesArePlacedAtTheMouths()
     {
         debate.Say("say", "player");
         debate.Say("say", "enemy");
@@ -90,7 +90,7 @@ public class DebateTests
     }
 
     [Fact]
-    public void D5_AnAnswerFillsThePendingChoiceOnce()
+    public void AnAnswerFillsThePendingChoiceOnce()
     {
         debate.controller.choices.Add(new Choice());
         debate.Say("answer", "ignored");
@@ -101,7 +101,7 @@ public class DebateTests
     }
 
     [Fact]
-    public void D6_TheChoiceHistoryShowsOnePanelPerChoiceUntilClosed()
+    public void TheChoiceHistoryShowsOnePanelPerChoiceUntilClosed()
     {
         debate.Say("ask");
         debate.Say("answer", "A");
