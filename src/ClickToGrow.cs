@@ -39,7 +39,7 @@ public class ClickToGrow : MonoBehaviour
         tmp2 = Instantiate(mouth, mouthSpawn.transform.position, Quaternion.identity);
         tmp2.transform.SetParent(mouthSpawn.transform);
         // Placing the box ends the player's turn.
-        gameManager.GetComponent<GameManager>().phase = GameManager.Phase.Enemy;
-        gameManager.GetComponent<GameManager>().PhaseCheck();
+        gameManager.phase = GameManager.Phase.Enemy;
+        gameManager.PhaseCheck();
     }
 }
